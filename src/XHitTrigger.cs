@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class XHitTrigger : MonoBehaviour
+{
+	public float explosiveDamage = 8000f;
+
+	public float explosiveRadius = 200f;
+
+	public string owner = "UnspecifiedOwner";
+	
+	private object dbgout;
+
+	public void OnTriggerStay(Collider other)
+	{
+		object[] array = new object[4] { other, explosiveDamage, explosiveRadius, other.bounds.center };
+		SendMessageUpwards("DeliverDamage", (object)array);
+		if (explosiveRadius > 0)
+		{
+			SendMessageUpwards("DeliverExplosiveDamage", (object)array);
+		}
+	}
+}

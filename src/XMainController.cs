@@ -1,0 +1,83 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class XMainController : MonoBehaviour
+{
+	public void Start()
+	{
+		GameObject user = GameObject.Find("HANCOCK");
+		XCharacterController xCharacterController = null;
+		if ((bool)user)
+		{
+			xCharacterController = (XCharacterController)(object)user.AddComponent("XCharacterController");
+			xCharacterController.user = true;
+			xCharacterController.aniAccel = 1f;
+		}
+		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((Array)criminals); i = checked(i + 1))
+		{
+			string[] names = criminals;
+			string text = names[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(names, i)];
+			string[] objectNames = criminals;
+			SpawnEnemy(text, Boo.Lang.Runtime.RuntimeServices.op_Addition(objectNames[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(objectNames, i)], ".0"));
+		}
+		XCharacterController.enemy_count = UnityScript.Lang.Extensions.get_length((Array)criminals);
+	}
+	
+	public static string[] criminals = new string[5] { "CRIMINAL1", "CRIMINAL2", "CRIMINAL3", "CRIMINAL4", "CRIMINAL5"};
+	
+	public static GameObject spawningPoint;
+	
+	public static void SetNewSpawningPoint(object obj)
+	{
+		if (Boo.Lang.Runtime.RuntimeServices.ToBool(obj))
+		{
+			spawningPoint = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject));
+		}
+	}
+	
+	public static GameObject SpawnEnemy(object templateName, object objectName)
+	{
+		if (!spawningPoint)
+		{
+			SetNewSpawningPoint(GameObject.Find("/FF/world/__WAYPOINTS/Waypoint0/__SPAWNING_POINT"));
+		}
+		if (!spawningPoint)
+		{
+			Debug.Log((object)"internal situ: expected spawning point missing");
+			return null;
+		}
+		GameObject gameObject = GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(templateName, typeof(string)));
+		if (!gameObject)
+		{
+			Debug.Log(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object)"internal situ: no template ", templateName), (object)" while building "), objectName));
+			return null;
+		}
+		gameObject = XU.CloneActivate(gameObject, spawningPoint.transform.position, spawningPoint.transform.rotation);
+		object controller = gameObject.AddComponent("XCharacterController");
+		if (!Boo.Lang.Runtime.RuntimeServices.ToBool((controller)))
+		{
+			Debug.Log((object)"internal situ: no controller");
+			return null;
+		}
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "templateName", templateName);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "criminal", (object)true);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "aniAccel", (object)1f);
+		gameObject.name = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(objectName, typeof(string));
+		GameObject missile = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("/..TEMPORARY/", gameObject.name), "/POS_SCALE/LAUNCHER/Rocket_Buffer/MISSLE"));
+		if ((bool)missile)
+		{
+			missile.gameObject.SetActiveRecursively(false);
+		}
+		if ((bool)missile)
+		{
+			missile.gameObject.active = true;
+		}
+		if (!missile)
+		{
+			Debug.Log((object)"internal situ: expected fx missng");
+			return null;
+		}
+		return gameObject;
+	}
+}
