@@ -42,7 +42,7 @@ public class AsciiPreloaderBar : MonoBehaviour
 		{
 			// A progress of 0.427 becomes 42.7, which is floored to "42%" and replaces the %s
 			// placeholder.
-			string text = init_text.Replace("%s", Mathf.Floor(progress) + "%");
+			string text = load_text.Replace("%s", Mathf.Floor(progress) + "%");
 			guiText.text = text;
 		}
 	}

@@ -22,6 +22,7 @@ namespace UnityEngine
 		internal static int building;
 		internal static int? pendingLevel;
 		private static Dictionary<string, Type> types = new Dictionary<string, Type>();
+		private static Dictionary<Tuple<Type, string>, MethodInfo[]> methods = new Dictionary<Tuple<Type, string>, MethodInfo[]>();
 		private const double Epsilon = 1e-5;
 
 		// Host: one frame of deltaTime seconds.
@@ -168,10 +169,12 @@ namespace UnityEngine
 		// The instance method of that name, public or not, that takes no argument or this one.
 		internal static MethodInfo Method(Type type, string name, object arg)
 		{
-			return type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.Where(m => m.Name == name && m.GetParameters().Length < 2)
-				.OrderByDescending(m => m.GetParameters().Length)
-				.FirstOrDefault(m => m.GetParameters().All(p => arg == null || p.ParameterType.IsInstanceOfType(arg)));
+			MethodInfo[] found;
+			if (!methods.TryGetValue(Tuple.Create(type, name), out found))
+				methods[Tuple.Create(type, name)] = found = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.Where(m => m.Name == name && m.GetParameters().Length < 2)
+					.OrderByDescending(m => m.GetParameters().Length).ToArray();
+			return found.FirstOrDefault(m => m.GetParameters().All(p => arg == null || p.ParameterType.IsInstanceOfType(arg)));
 		}
 
 		// A component type found by its simple name among the loaded assemblies that use this engine.

@@ -89,7 +89,7 @@ namespace UnityEngine
 		public bool loop;
 		private double playedAt = double.NegativeInfinity;
 
-		public bool isPlaying { get { return loop && playedAt > double.NegativeInfinity || Engine.time - playedAt < clip.length; } }
+		public bool isPlaying { get { return playedAt > double.NegativeInfinity && (loop || Engine.time - playedAt < clip.length); } }
 		public void Play() { playedAt = Engine.time; }
 	}
 

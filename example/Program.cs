@@ -1,0 +1,154 @@
+// The start: hosts the game's five levels on the engine stand-in, as the engine and the web page
+// did. It builds the objects that each level's scripts look up or carry (with blank art), loads
+// level 0 and steps frames until the last level has run for a moment.
+using System;
+using UnityEngine;
+
+public static class Levels
+{
+	// Makes the objects of a path of names under parent (or at the root), reusing those that are
+	// there, and adds the components to the last.
+	public static GameObject Make(GameObject parent, string path, params Type[] components)
+	{
+		foreach (string name in path.Split('/'))
+		{
+			Transform found = parent ? parent.transform.Find(name) : null;
+			if (!found)
+			{
+				found = new GameObject(name).transform;
+				if (parent)
+					found.parent = parent.transform;
+			}
+			parent = found.gameObject;
+		}
+		foreach (Type component in components)
+			parent.AddComponent(component);
+		return parent;
+	}
+
+	public static GUIText Text(GameObject parent, string path, params Type[] components)
+	{
+		GameObject o = Make(parent, path, components);
+		return (GUIText)o.AddComponent(typeof(GUIText));
+	}
+
+	// A character: its CHARACTER child holds an Animation with every clip that XCharacterController plays.
+	public static GameObject Character(string name)
+	{
+		GameObject character = Make(null, name);
+		Animation animation = (Animation)Make(character, "CHARACTER", typeof(Animation)).animation;
+		foreach (string[] layer in new XCharacterController().animations)
+			foreach (string clip in layer)
+				animation.AddClip(new AnimationClip(), clip);
+		return character;
+	}
+
+	public static GameObject Criminal(string name)
+	{
+		GameObject criminal = Character(name);
+		Make(criminal, "CHARACTER/CHR_palm_r");
+		Make(criminal, "POS_SCALE/LAUNCHER/Rocket_Buffer/MISSLE/MISSLE_TRAIL");
+		Make(criminal, "AIMRING/INSIDE", typeof(Renderer));
+		Make(criminal, "AIMRING/OUTSIDE", typeof(Renderer));
+		return criminal;
+	}
+
+	// The effect templates under /.FxObjects: each holds an inactive child that a clone sets free,
+	// a SoundPlayer with a blank clip for the sounds.
+	public static void Effects()
+	{
+		GameObject fx = Make(null, ".FxObjects");
+		foreach (string effect in new[] { "FxDustBang", "FxExplosion" })
+			Make(fx, effect + "/Particles").active = false;
+		foreach (string sound in new[] { "SfxCannonBlast", "SfxRocketFly", "SfxBodyFall", "SfxPunch", "SfxExplosion", "SfxWaypoint", "SfxCarCrashCombo", "SfxCrow", "SfxElectricity" })
+		{
+			GameObject player = Make(fx, sound + "/Sound", typeof(SoundPlayer));
+			((SoundPlayer)player.GetComponent(typeof(SoundPlayer))).clip = new AudioClip();
+			player.active = false;
+		}
+	}
+
+	public static void Loading()
+	{
+		Make(null, "XmlLoader", typeof(XmlLoader));
+		Text(null, "Preloader", typeof(AsciiPreloaderBar));
+	}
+
+	public static void Instructions()
+	{
+		GameObject[] screens = new GameObject[3];
+		for (int i = 0; i < screens.Length; i++)
+		{
+			screens[i] = Make(null, "Screen" + (i + 1));
+			Text(screens[i], "Title");
+			Text(screens[i], "Subtitle1");
+		}
+		Text(screens[1], "Subtitle2");
+		InstructionRotation rotation = (InstructionRotation)Make(null, "Instructions", typeof(InstructionRotation)).GetComponent(typeof(InstructionRotation));
+		rotation.screens = screens;
+		rotation.cycleTime = 2;
+		GameObject bar = Make(null, "PreloaderBar", typeof(GUITexture), typeof(PreloaderBar));
+		((PreloaderBar)bar.GetComponent(typeof(PreloaderBar))).pbar = new[] { new Texture2D(), new Texture2D(), new Texture2D() };
+		((AutoloadLevel)Make(null, "Autoload", typeof(AutoloadLevel)).GetComponent(typeof(AutoloadLevel))).loadDelay = 7;
+	}
+
+	public static void Ready()
+	{
+		GameObject screen = Make(null, "ReadyScreen", typeof(XMLReadyScreen));
+		Text(screen, "Title");
+		Text(screen, "Subtitle1");
+		((AutoloadLevel)Make(null, "Autoload", typeof(AutoloadLevel)).GetComponent(typeof(AutoloadLevel))).loadDelay = 3;
+	}
+
+	public static void Game()
+	{
+		Make(null, "Game", typeof(XMainController));
+		Character("HANCOCK");
+		for (int i = 1; i <= 5; i++)
+			Criminal("CRIMINAL" + i).transform.position = new Vector3(i * 10, 0, 200);
+		GameObject waypoints = Make(null, "FF/world/__WAYPOINTS");
+		Make(waypoints, "Waypoint0/__SPAWNING_POINT", typeof(SpawningPointGizmo)).transform.position = new Vector3(0, 0, 30);
+		for (int i = 1; i <= 3; i++)
+			Make(waypoints, "Waypoint" + i, typeof(WaypointTrigger), typeof(WaypointGameover)).transform.position = new Vector3(0, 0, i * 40);
+		Make(null, "..TEMPORARY");
+		Make(null, "..SYSTEM");
+		Effects();
+		Text(null, "DebugMessages", typeof(DebugMessages));
+		GameObject bar = Make(null, "UiScoreBar", typeof(XMLGameScreen), typeof(WaypointNotifier), typeof(ShellUpdate));
+		Text(bar, "GameScoreLabel");
+		Text(bar, "GameTollLabel");
+		Text(bar, "GameScore", typeof(GameScore));
+		Text(bar, "GameToll", typeof(GameToll));
+		Text(bar, "GameTime", typeof(GameTime));
+		Text(null, "UiHurry/FxHurryMessage");
+		GameObject waypoint = Make(null, "UiWaypoint");
+		Text(waypoint, "FxWaypointMessage");
+		Text(waypoint, "FxWaypointCount");
+		Text(null, "UiCheckpointsCleared");
+	}
+
+	public static void End()
+	{
+		Make(null, "Shell", typeof(ShellClear), typeof(ShellExitGame));
+	}
+}
+
+public static class Program
+{
+	public static int Main()
+	{
+		Application.levels.AddRange(new Action[] { Levels.Loading, Levels.Instructions, Levels.Ready, Levels.Game, Levels.End });
+		// The page's address: XmlLoader reads xml/ in its folder, where the build puts the texts file.
+		Application.absoluteURL = "file://" + AppContext.BaseDirectory + "game.unity3d";
+		Application.LoadLevel(0);
+		for (int frame = 0; frame < 10000; frame++)
+		{
+			// Level 1 streams in over the first second.
+			Application.streamProgress[1] = Math.Min(1, frame / 10f);
+			Engine.Step(0.1f);
+			if (Application.loadedLevel == 4 && Time.timeSinceLevelLoad >= 1)
+				return 0;
+		}
+		return 1;
+	}
+}
