@@ -127,16 +127,22 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
-	public void ScoreAndTollShowThousandsSeparators()
+	public void ScoreShowsThousandsSeparatorsWithNoneInFront()
 	{
 		XCharacterController.score_points = 1234567;
-		XCharacterController.score_toll = 450000;
 		GUIText score = Levels.Text(null, "GameScore", typeof(GameScore));
-		GUIText toll = Levels.Text(null, "GameToll", typeof(GameToll));
 		Engine.Step(0.1f);
 		Assert.Equal("1,234,567", score.text);
-		Assert.Equal("$450,000", toll.text);
+		XCharacterController.score_points = 123456;
+		Engine.Step(0.1f);
+		Assert.Equal("123,456", score.text);
+	}
+
+	[Fact]
+	public void TollShowsDollars()
+	{
 		XCharacterController.score_toll = 45000;
+		GUIText toll = Levels.Text(null, "GameToll", typeof(GameToll));
 		Engine.Step(0.1f);
 		Assert.Equal("$45,000", toll.text);
 	}
