@@ -23,7 +23,7 @@ namespace UnityEngine
 		internal static int? pendingLevel;
 		private static Dictionary<string, Type> types = new Dictionary<string, Type>();
 		private static Dictionary<Tuple<Type, string>, MethodInfo[]> methods = new Dictionary<Tuple<Type, string>, MethodInfo[]>();
-		private const double Epsilon = 1e-5;
+		internal const double Epsilon = 1e-5;
 
 		// Host: one frame of deltaTime seconds.
 		public static void Step(float deltaTime)
@@ -40,8 +40,11 @@ namespace UnityEngine
 				}
 			Run("FixedUpdate");
 			foreach (GameObject o in objects.ToList())
-				if (o.rigidbody && o.activeInHierarchy)
-					o.rigidbody.Step(deltaTime);
+			{
+				Rigidbody body = o.rigidbody;
+				if (body && o.activeInHierarchy)
+					body.Step(deltaTime);
+			}
 			Run("Update");
 			foreach (var i in invokes.Where(i => i.Item3 <= time + Epsilon).ToList())
 			{
@@ -170,8 +173,9 @@ namespace UnityEngine
 		internal static MethodInfo Method(Type type, string name, object arg)
 		{
 			MethodInfo[] found;
-			if (!methods.TryGetValue(Tuple.Create(type, name), out found))
-				methods[Tuple.Create(type, name)] = found = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			Tuple<Type, string> key = Tuple.Create(type, name);
+			if (!methods.TryGetValue(key, out found))
+				methods[key] = found = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 					.Where(m => m.Name == name && m.GetParameters().Length < 2)
 					.OrderByDescending(m => m.GetParameters().Length).ToArray();
 			return found.FirstOrDefault(m => m.GetParameters().All(p => arg == null || p.ParameterType.IsInstanceOfType(arg)));
@@ -199,7 +203,7 @@ namespace UnityEngine
 		private double resumeAt;
 		private Coroutine inner;
 
-		internal bool Ready { get { return !done && Engine.frame >= resumeFrame && Engine.time >= resumeAt - 1e-5 && (inner == null || inner.done); } }
+		internal bool Ready { get { return !done && Engine.frame >= resumeFrame && Engine.time >= resumeAt - Engine.Epsilon && (inner == null || inner.done); } }
 
 		// Runs to the next yield: null, a WWW and WaitForFixedUpdate wait for the next frame,
 		// WaitForSeconds for its time, a Coroutine until it ends.
