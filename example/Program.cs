@@ -26,17 +26,15 @@ public static class Levels
 		return parent;
 	}
 
-	public static GUIText Text(GameObject parent, string path, params Type[] components)
-	{
-		GameObject o = Make(parent, path, components);
-		return (GUIText)o.AddComponent(typeof(GUIText));
-	}
+	public static T Add<T>(GameObject o) where T : Component { return (T)o.AddComponent(typeof(T)); }
+
+	public static GUIText Text(GameObject parent, string path, params Type[] components) { return Add<GUIText>(Make(parent, path, components)); }
 
 	// A character: its CHARACTER child holds an Animation with every clip that XCharacterController plays.
 	public static GameObject Character(string name)
 	{
 		GameObject character = Make(null, name);
-		Animation animation = (Animation)Make(character, "CHARACTER", typeof(Animation)).animation;
+		Animation animation = Add<Animation>(Make(character, "CHARACTER"));
 		foreach (string[] layer in new XCharacterController().animations)
 			foreach (string clip in layer)
 				animation.AddClip(new AnimationClip(), clip);
@@ -62,8 +60,8 @@ public static class Levels
 			Make(fx, effect + "/Particles").active = false;
 		foreach (string sound in new[] { "SfxCannonBlast", "SfxRocketFly", "SfxBodyFall", "SfxPunch", "SfxExplosion", "SfxWaypoint", "SfxCarCrashCombo", "SfxCrow", "SfxElectricity" })
 		{
-			GameObject player = Make(fx, sound + "/Sound", typeof(SoundPlayer));
-			((SoundPlayer)player.GetComponent(typeof(SoundPlayer))).clip = new AudioClip();
+			GameObject player = Make(fx, sound + "/Sound");
+			Add<SoundPlayer>(player).clip = new AudioClip();
 			player.active = false;
 		}
 	}
@@ -84,12 +82,11 @@ public static class Levels
 			Text(screens[i], "Subtitle1");
 		}
 		Text(screens[1], "Subtitle2");
-		InstructionRotation rotation = (InstructionRotation)Make(null, "Instructions", typeof(InstructionRotation)).GetComponent(typeof(InstructionRotation));
+		InstructionRotation rotation = Add<InstructionRotation>(Make(null, "Instructions"));
 		rotation.screens = screens;
 		rotation.cycleTime = 2;
-		GameObject bar = Make(null, "PreloaderBar", typeof(GUITexture), typeof(PreloaderBar));
-		((PreloaderBar)bar.GetComponent(typeof(PreloaderBar))).pbar = new[] { new Texture2D(), new Texture2D(), new Texture2D() };
-		((AutoloadLevel)Make(null, "Autoload", typeof(AutoloadLevel)).GetComponent(typeof(AutoloadLevel))).loadDelay = 7;
+		Add<PreloaderBar>(Make(null, "PreloaderBar", typeof(GUITexture))).pbar = new[] { new Texture2D(), new Texture2D(), new Texture2D() };
+		Add<AutoloadLevel>(Make(null, "Autoload")).loadDelay = 7;
 	}
 
 	public static void Ready()
@@ -97,7 +94,7 @@ public static class Levels
 		GameObject screen = Make(null, "ReadyScreen", typeof(XMLReadyScreen));
 		Text(screen, "Title");
 		Text(screen, "Subtitle1");
-		((AutoloadLevel)Make(null, "Autoload", typeof(AutoloadLevel)).GetComponent(typeof(AutoloadLevel))).loadDelay = 3;
+		Add<AutoloadLevel>(Make(null, "Autoload")).loadDelay = 3;
 	}
 
 	public static void Game()

@@ -28,9 +28,9 @@ public class CharacterTests : GameTest
 	public void TriggerMovesTheSpawningPoint()
 	{
 		GameObject point = Levels.Make(null, "Point");
-		SetNewSpawningPoint trigger = Add<SetNewSpawningPoint>(Levels.Make(null, "Trigger"));
+		SetNewSpawningPoint trigger = Levels.Add<SetNewSpawningPoint>(Levels.Make(null, "Trigger"));
 		trigger.spawningPoint = point;
-		trigger.gameObject.SendMessage("OnTriggerEnter", Add<BoxCollider>(Levels.Make(null, "HANCOCK")));
+		trigger.gameObject.SendMessage("OnTriggerEnter", Levels.Add<BoxCollider>(Levels.Make(null, "HANCOCK")));
 		Assert.Same(point, XMainController.spawningPoint);
 	}
 
@@ -81,7 +81,7 @@ public class CharacterTests : GameTest
 	{
 		Levels.Character("HANCOCK");
 		GameObject citizen = Levels.Character("CITIZEN");
-		Add<XCharacterController>(citizen).citizen = true;
+		Levels.Add<XCharacterController>(citizen).citizen = true;
 		Animation animation = Get<Animation>("CITIZEN/CHARACTER");
 		foreach (var (distance, name) in new[] { (12f, "walking"), (7f, "run1"), (3f, "panic_run") })
 		{
@@ -135,7 +135,7 @@ public class CharacterTests : GameTest
 	{
 		Levels.Character("HANCOCK");
 		GameObject citizen = Levels.Character("CITIZEN");
-		Add<XCharacterController>(citizen).citizen = true;
+		Levels.Add<XCharacterController>(citizen).citizen = true;
 		Engine.Step(0.1f);
 		for (int i = 0; i < 7; i++)
 			citizen.SendMessage("BotReceiveDamage", Player);

@@ -14,7 +14,7 @@ public class EffectTests : GameTest
 		Levels.Make(null, "..TEMPORARY");
 		GameObject lamp = Levels.Make(null, "Lamp");
 		GameObject pole = Levels.Make(lamp, "Pole");
-		Add<FxBecomeRigidbody>(lamp).breakApart = true;
+		Levels.Add<FxBecomeRigidbody>(lamp).breakApart = true;
 		Engine.Step(0.1f);
 		Assert.True(((MeshCollider)lamp.collider).convex);
 		Assert.True(lamp.rigidbody.isKinematic);
@@ -62,7 +62,7 @@ public class EffectTests : GameTest
 	public void SteadyAndTimedRotationsSpinBySpeedTimesTime()
 	{
 		GameObject wheel = Levels.Make(null, "Wheel", typeof(FxSteadyRotation));
-		TimeRotate fan = Add<TimeRotate>(Levels.Make(null, "Fan"));
+		TimeRotate fan = Levels.Add<TimeRotate>(Levels.Make(null, "Fan"));
 		fan.speed = new Vector3(0, 90, 0);
 		Engine.Step(1);
 		Assert.Equal(0.5f, Forward(wheel).x, 3);
@@ -73,8 +73,8 @@ public class EffectTests : GameTest
 	public void MovieTexturesPlayAndLoop()
 	{
 		MovieTexture intro = new MovieTexture(), wall = new MovieTexture();
-		Add<GUITexture>(Levels.Make(null, "Intro", typeof(FxPlayMovieTexture))).texture = intro;
-		Add<Renderer>(Levels.Make(null, "Screen", typeof(XVideoPlayer))).material.mainTexture = wall;
+		Levels.Add<GUITexture>(Levels.Make(null, "Intro", typeof(FxPlayMovieTexture))).texture = intro;
+		Levels.Add<Renderer>(Levels.Make(null, "Screen", typeof(XVideoPlayer))).material.mainTexture = wall;
 		Engine.Step(0.1f);
 		Assert.True(intro.isPlaying);
 		Assert.True(wall.isPlaying);
@@ -86,7 +86,7 @@ public class EffectTests : GameTest
 	{
 		Levels.Make(null, "..SYSTEM");
 		AudioClip bang = new AudioClip(), crash = new AudioClip();
-		Add<SoundPlayer>(Levels.Make(null, "Bang")).clip = bang;
+		Levels.Add<SoundPlayer>(Levels.Make(null, "Bang")).clip = bang;
 		Steps(2);
 		GameObject[] channels = Children("/..SYSTEM");
 		Assert.Equal(Enumerable.Range(0, 8).Select(i => ".SOUND_CHANNEL_" + i), channels.Select(c => c.name));
@@ -97,7 +97,7 @@ public class EffectTests : GameTest
 			channel.audio.clip = new AudioClip { length = 0.25f };
 			channel.audio.Play();
 		}
-		Add<SoundPlayer>(Levels.Make(null, "Crash")).clip = crash;
+		Levels.Add<SoundPlayer>(Levels.Make(null, "Crash")).clip = crash;
 		Steps(2);
 		Assert.DoesNotContain(channels, c => c.audio.clip == crash);
 		Steps(2);
@@ -116,12 +116,12 @@ public class EffectTests : GameTest
 	[Fact]
 	public void CarStartsWhenThePlayerDrivesInAndWrapsAroundOrStopsAtItsLimit()
 	{
-		XDriver car = Add<XDriver>(Levels.Make(null, "Car"));
-		StartCar trigger = Add<StartCar>(Levels.Make(null, "Trigger"));
+		XDriver car = Levels.Add<XDriver>(Levels.Make(null, "Car"));
+		StartCar trigger = Levels.Add<StartCar>(Levels.Make(null, "Trigger"));
 		trigger.armoredCar = car.gameObject;
 		trigger.speedKpsX = 72;
 		Engine.Step(0.1f);
-		trigger.gameObject.SendMessage("OnTriggerEnter", Add<BoxCollider>(Levels.Make(null, "HANCOCK")));
+		trigger.gameObject.SendMessage("OnTriggerEnter", Levels.Add<BoxCollider>(Levels.Make(null, "HANCOCK")));
 		Assert.Equal(20, car.speedKpsX, 3);
 		car.transform.position = new Vector3(145, 0, 0);
 		Engine.Step(0.5f);
@@ -156,8 +156,8 @@ public class EffectTests : GameTest
 	[Fact]
 	public void CameraSwitcherEnablesOneCameraAtATime()
 	{
-		XCameraSwitcher switcher = Add<XCameraSwitcher>(Levels.Make(null, "Cameras"));
-		switcher.cameras = new[] { 1, 2, 3 }.Select(i => Add<Camera>(Levels.Make(null, "Camera" + i))).ToArray();
+		XCameraSwitcher switcher = Levels.Add<XCameraSwitcher>(Levels.Make(null, "Cameras"));
+		switcher.cameras = new[] { 1, 2, 3 }.Select(i => Levels.Add<Camera>(Levels.Make(null, "Camera" + i))).ToArray();
 		for (int i = 0; i < 3; i++)
 		{
 			Steps(100);
@@ -170,7 +170,7 @@ public class EffectTests : GameTest
 	public void DoubleFacesAddsEachTriangleReversed()
 	{
 		Mesh mesh = new Mesh { triangles = new[] { 0, 1, 2, 2, 3, 0 } };
-		Add<MeshFilter>(Levels.Make(null, "Flag", typeof(XDoubleFaces))).mesh = mesh;
+		Levels.Add<MeshFilter>(Levels.Make(null, "Flag", typeof(XDoubleFaces))).mesh = mesh;
 		Engine.Step(0.1f);
 		Assert.Equal(new[] { 0, 1, 2, 2, 3, 0, 1, 0, 2, 3, 2, 0 }, mesh.triangles);
 	}
@@ -179,11 +179,11 @@ public class EffectTests : GameTest
 	public void FootfallPlaysItsClipWhereTheTriggerIsEnteredThenGoes()
 	{
 		Levels.Text(null, "DebugMessages", typeof(DebugMessages));
-		XFootFall step = Add<XFootFall>(Levels.Make(null, "Step"));
+		XFootFall step = Levels.Add<XFootFall>(Levels.Make(null, "Step"));
 		step.clip = new AudioClip { length = 0.5f };
 		step.transform.position = new Vector3(1, 0, 0);
 		Engine.Step(0.1f);
-		step.gameObject.SendMessage("OnTriggerEnter", Add<BoxCollider>(Levels.Make(null, "HANCOCK")));
+		step.gameObject.SendMessage("OnTriggerEnter", Levels.Add<BoxCollider>(Levels.Make(null, "HANCOCK")));
 		AudioSource sound = Get<AudioSource>("ZAudioSourceContainer");
 		Assert.True(sound.isPlaying);
 		Assert.Same(step.clip, sound.clip);
@@ -197,7 +197,7 @@ public class EffectTests : GameTest
 	public void PerformanceMonitorAdaptsTheQualityWithinItsLimitsAndTogglesReflections()
 	{
 		Levels.Text(null, "DebugMessages", typeof(DebugMessages));
-		XPerformanceMonitor monitor = Add<XPerformanceMonitor>(Levels.Make(null, "Monitor"));
+		XPerformanceMonitor monitor = Levels.Add<XPerformanceMonitor>(Levels.Make(null, "Monitor"));
 		monitor.reflections = Levels.Make(null, "Reflections");
 		monitor.minimumQuality = QualityLevel.Fast;
 		monitor.maximumQuality = QualityLevel.Beautiful;

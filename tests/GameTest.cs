@@ -25,7 +25,6 @@ public abstract class GameTest
 	}
 
 	protected static T Get<T>(string path) where T : Component { return (T)GameObject.Find(path).GetComponent(typeof(T)); }
-	protected static T Add<T>(GameObject o) where T : Component { return (T)o.AddComponent(typeof(T)); }
 
 	protected static void Steps(int frames, float deltaTime = 0.1f)
 	{

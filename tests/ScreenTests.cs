@@ -63,7 +63,7 @@ public class ScreenTests : GameTest
 	{
 		Application.levels.AddRange(new Action[] { () => { }, () => { } });
 		Application.streamProgress[1] = 0.6f;
-		PreloaderBar bar = Add<PreloaderBar>(Levels.Make(null, "Bar", typeof(GUITexture)));
+		PreloaderBar bar = Levels.Add<PreloaderBar>(Levels.Make(null, "Bar", typeof(GUITexture)));
 		bar.pbar = new[] { new Texture2D(), new Texture2D(), new Texture2D(), new Texture2D(), new Texture2D() };
 		Engine.Step(0.1f);
 		Assert.Same(bar.pbar[2], bar.guiTexture.texture);
