@@ -45,7 +45,8 @@ public static class Levels
 	{
 		GameObject criminal = Character(name);
 		Make(criminal, "CHARACTER/CHR_palm_r");
-		Make(criminal, "POS_SCALE/LAUNCHER/Rocket_Buffer/MISSLE/MISSLE_TRAIL");
+		// The bot pushes its missile along the missile's x axis, which points along the bot's forward.
+		Make(criminal, "POS_SCALE/LAUNCHER/Rocket_Buffer/MISSLE/MISSLE_TRAIL").transform.parent.localRotation = Quaternion.Euler(0, -90, 0);
 		Make(criminal, "AIMRING/INSIDE", typeof(Renderer));
 		Make(criminal, "AIMRING/OUTSIDE", typeof(Renderer));
 		return criminal;
@@ -100,12 +101,14 @@ public static class Levels
 	public static void Game()
 	{
 		Make(null, "Game", typeof(XMainController));
-		Character("HANCOCK");
+		GameObject player = Character("HANCOCK");
+		foreach (string hand in new[] { "CHR_palm_l", "CHR_palm_r" })
+			Make(player, "CHARACTER/" + hand, typeof(XHitTrigger));
 		for (int i = 1; i <= 5; i++)
 			Criminal("CRIMINAL" + i).transform.position = new Vector3(i * 10, 0, 200);
 		GameObject waypoints = Make(null, "FF/world/__WAYPOINTS");
 		Make(waypoints, "Waypoint0/__SPAWNING_POINT", typeof(SpawningPointGizmo)).transform.position = new Vector3(0, 0, 30);
-		for (int i = 1; i <= 3; i++)
+		for (int i = 1; i <= WaypointGameover.totalTriggers; i++)
 			Make(waypoints, "Waypoint" + i, typeof(WaypointTrigger), typeof(WaypointGameover)).transform.position = new Vector3(0, 0, i * 40);
 		Make(null, "..TEMPORARY");
 		Make(null, "..SYSTEM");
@@ -140,9 +143,10 @@ public static class Program
 		Application.LoadLevel(0);
 		for (int frame = 0; frame < 10000; frame++)
 		{
-			// Level 1 streams in over the first second.
-			Application.streamProgress[1] = Math.Min(1, frame / 10f);
 			Engine.Step(0.1f);
+			// Level 1 streams in over the first second, level 2 over the first ten, while level 1 shows.
+			Application.streamProgress[1] = Math.Min(1, frame / 10f);
+			Application.streamProgress[2] = Math.Min(1, frame / 100f);
 			if (Application.loadedLevel == 4 && Time.timeSinceLevelLoad >= 1)
 				return 0;
 		}

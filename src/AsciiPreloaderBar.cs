@@ -13,7 +13,7 @@ public class AsciiPreloaderBar : MonoBehaviour
 
 	private string init_text = "INITIALIZING";
 	private string skip_text = "SKIP";
-	private string load_text = "^ LOADED";
+	private string load_text = "%s LOADED";
 
 	public void Start()
 	{

@@ -13,7 +13,7 @@ public class SfxCrow : MonoBehaviour
 	{
 		if (null == soundEffect)
 			soundEffect = GameObject.Find ("/.FxObjects/SfxCrow");
-		while (copies-- != 0)
+		while (copies-- > 0)
 		{
 			if (null != soundEffect)
 			{

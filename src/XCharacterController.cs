@@ -31,6 +31,8 @@ public class XCharacterController : MonoBehaviour {
         
 		score_missed = (int)GameTime.GetTimeRemaining();
         if (score_missed < 0) score_missed = 0;
+
+        Application.ExternalCall("sendTo", "ScoreBar", "updateScore", score_points, score_toll, score_missed, score_lives, score_level);
     }
 
     public static void NullGameShell()
@@ -461,7 +463,7 @@ public class XCharacterController : MonoBehaviour {
 
                         if(sfx_whoosh != null){
 
-                            soundEmitObject = XU.FxCloneActivateReparent(sfx_whoosh, missile.transform, missile.transform.position, missile.transform.rotation);
+                            soundEmitObject = XU.FxCloneActivateReparent(sfx_whoosh, missileObjectInstance.transform, missile.transform.position, missile.transform.rotation);
                             if (soundEmitObject) Destroy(soundEmitObject, 10);
                         }
                     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -53,15 +54,21 @@ public class CharacterTests : GameTest
 	public void RocketBotFiresMissilesThenFightsByFootOnceDisarmed()
 	{
 		LoadGame();
-		GameObject missile = null;
-		for (int i = 0; i < 100 && !missile; i++)
+		GameObject[] missiles = { };
+		for (int i = 0; i < 100 && missiles.Length < 2; i++)
 		{
 			Engine.Step(0.1f);
-			missile = GameObject.Find("/..TEMPORARY/MISSLE(Clone)");
+			missiles = Children("/..TEMPORARY").Where(o => o.name == "MISSLE(Clone)").ToArray();
 		}
+		GameObject missile = missiles[0];
 		foreach (string script in new[] { "Rigidbody", "BoxCollider", "XMissleDamageCollider", "FxExplosion", "FxDustBang" })
 			Assert.NotNull(missile.GetComponent(script));
 		Assert.True(missile.transform.Find("MISSLE_TRAIL").gameObject.active);
+		// Each fired missile flies at the player and carries its own flight sound; the launchers'
+		// template missiles keep none.
+		Assert.All(missiles, m => Assert.True(Vector3.Angle(m.rigidbody.velocity, Player.transform.position - Criminal1.transform.position) < 30));
+		Assert.All(missiles, m => Assert.Single(m.transform.Cast<Transform>(), t => t.name == "Sound"));
+		Assert.DoesNotContain(Children("/..TEMPORARY"), o => o.name.StartsWith("CRIMINAL") && o.transform.Find("POS_SCALE/LAUNCHER/Rocket_Buffer/MISSLE/Sound"));
 		Steps(2);
 		Assert.Contains(Children("/..SYSTEM"), channel => channel.audio.isPlaying);
 
@@ -99,7 +106,7 @@ public class CharacterTests : GameTest
 		Engine.Step(0.1f);
 		Player.SendMessage("OnCollisionEnter", Hit(Criminal1));
 		Assert.Equal(2000, XCharacterController.score_points);
-		Levels.Make(Player, "FIST", typeof(XHitTrigger)).SendMessage("OnTriggerStay", Criminal1.collider);
+		GameObject.Find("HANCOCK/CHARACTER/CHR_palm_r").SendMessage("OnTriggerStay", Criminal1.collider);
 		Assert.Equal(4000, XCharacterController.score_points);
 		Input.buttons.Clear();
 		Steps(20);
@@ -174,7 +181,7 @@ public class CharacterTests : GameTest
 		Engine.Step(0.1f);
 		GameObject prop = Levels.Make(null, "Crate", typeof(BoxCollider), typeof(Rigidbody), typeof(XReceiveExplosiveDamage));
 		prop.transform.position = new Vector3(10, 0, 0);
-		Levels.Make(Player, "FIST", typeof(XHitTrigger)).SendMessage("OnTriggerStay", prop.collider);
+		GameObject.Find("HANCOCK/CHARACTER/CHR_palm_l").SendMessage("OnTriggerStay", prop.collider);
 		Assert.True(prop.rigidbody.velocity.x > 1);
 	}
 

@@ -44,6 +44,10 @@ public class EffectTests : GameTest
 		Assert.Equal(new[] { new Vector3(), wall.transform.position }, made.Where(o => o.name == "Particles").Select(o => o.transform.position));
 		Assert.Equal(5, made.Count(o => o.name == "Sound" && o.transform.position.x == 0));
 		Assert.Equal(1, made.Count(o => o.name == "Sound" && o.transform.position.x == 5));
+		// A second hit brings the four other sounds again, ten in all, but no more crows.
+		car.SendMessage("OnCollisionEnter", Hit(wall));
+		Steps(5);
+		Assert.Equal(10, Children("/..TEMPORARY").Count(o => o.name == "Sound"));
 	}
 
 	[Fact]
@@ -145,8 +149,9 @@ public class EffectTests : GameTest
 		Steps(125);
 		Assert.Null(GameObject.Find("Waypoint1"));
 		Assert.True(GameObject.Find("UiHurry"));
-		WaypointGameover.numTriggers = 1;
-		GameObject.Find("Waypoint2").SendMessage("OnTriggerEnter", player);
+		for (int i = 2; i <= 14; i++)
+			GameObject.Find("Waypoint" + i).SendMessage("OnTriggerEnter", player);
+		Assert.Equal(140000, XCharacterController.score_points);
 		Assert.Equal("[14 / 14]", Get<GUIText>("UiWaypoint/FxWaypointCount").text);
 		Assert.True(GameObject.Find("UiCheckpointsCleared"));
 		Steps(2);

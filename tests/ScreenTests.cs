@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,12 @@ public class ScreenTests : GameTest
 	{
 		Application.levels.AddRange(new Action[] { () => { }, () => { } });
 		Application.streamProgress[1] = 0.427f;
+		XmlParser texts = XmlLoader.data;
+		XmlLoader.data = null;
+		GUIText builtIn = Levels.Text(null, "BuiltIn", typeof(AsciiPreloaderBar));
+		Engine.Step(0.1f);
+		Assert.Equal("42% LOADED", builtIn.text);
+		XmlLoader.data = texts;
 		GUIText text = Levels.Text(null, "Preloader", typeof(AsciiPreloaderBar));
 		Engine.Step(0.1f);
 		Assert.Equal("42% LOADED", text.text);
@@ -170,6 +177,8 @@ public class ScreenTests : GameTest
 		Assert.Equal(new[] { "sendTo ScoreBar gameEnds 1000 2000", "sendTo ScoreBar updateScore 1000 2000  3 4" }, Application.externalCalls);
 		Levels.Make(null, "Hud", typeof(ShellUpdate));
 		Engine.Step(0.5f);
-		Assert.Equal(179, XCharacterController.score_missed);
+		Assert.Equal("sendTo ScoreBar updateScore 1000 2000 179 3 4", Application.externalCalls.Last());
+		XCharacterController.UpdateScore();
+		Assert.Equal("sendTo ScoreBar updateScore 3000 2000 179 3 4", Application.externalCalls.Last());
 	}
 }
