@@ -17,7 +17,7 @@ public class FxBillboard : MonoBehaviour
 		if (target)
 		{
 			var rotation = Quaternion.LookRotation(target.transform.position - transform.position);
-			transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Mathf.Max(1, Time.deltaTime * damping));
+			transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Mathf.Min(1, Time.deltaTime * damping));
 		}
 	}
 

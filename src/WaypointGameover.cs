@@ -15,6 +15,8 @@ public class WaypointGameover : MonoBehaviour
 	public int nextLevelRelative = 1;
 	public void Awake ()
 	{
+		numTriggers = totalTriggers;
+		LEVEL_ENDED = false;
 		if (!ui_waypoints_done)
 			ui_waypoints_done = GameObject.Find ("UiCheckpointsCleared");
 		if (ui_waypoints_done)
@@ -29,7 +31,7 @@ public class WaypointGameover : MonoBehaviour
 			--numTriggers;
 			if (ui_waypoint_count)
 				ui_waypoint_count.guiText.text = "[" + (totalTriggers-numTriggers) + " / " + totalTriggers + "]";
-			if (numTriggers == 0)
+			if (numTriggers <= 0)
 			{
 				transform.parent = null;
 				if (ui_waypoints_done)
@@ -55,7 +57,7 @@ public class WaypointGameover : MonoBehaviour
 		LEVEL_ENDED = true;
 		GameObject nextGame = new GameObject ("GameOver");
 		AutoloadLevel autoloader = nextGame.gameObject.AddComponent ("AutoloadLevel") as AutoloadLevel;
-		autoloader.levelToLoadRelative = 1;
+		autoloader.levelToLoadRelative = nextLevelRelative;
 		autoloader.loadDelay = 1;
 		autoloader.canSkip = true;
 	}

@@ -392,8 +392,8 @@ public class XCharacterController : MonoBehaviour {
 
             Color color = new Color(r, g, b, a * 0.5f);
 
-            aimring_in.renderer.material.color *= 0;
-            aimring_out.renderer.material.color *= 0;
+            aimring_in.renderer.material.color *= color;
+            aimring_out.renderer.material.color *= color;
         }
     }
 
@@ -625,6 +625,8 @@ public class XCharacterController : MonoBehaviour {
         }
 
        if (citizen) characterRespawns = 1000;
+        // the player is set up as each level starts, and a new level has not ended
+        if (user) LEVEL_ENDED = false;
 
         forward = new Vector3(0, 0, 1);
         botAttackDelay = Random.value * 2 + 3;

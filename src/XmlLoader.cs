@@ -31,8 +31,9 @@ public class XmlLoader : MonoBehaviour
 
 		yield return xml;
 
-		data = new XmlParser(xml.data);
-		Debug.Log(data.ToString());
+		if (xml.error == null)
+			data = new XmlParser(xml.data);
+		Debug.Log(xml.error ?? data.ToString());
 
 		// wait until the next level can be loaded
 		while (!Application.CanStreamedLevelBeLoaded((Application.loadedLevel + 1)))

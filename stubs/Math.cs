@@ -119,6 +119,7 @@ namespace UnityEngine
 
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
+		public static Color operator *(Color c, Color d) { return new Color(c.r * d.r, c.g * d.g, c.b * d.b, c.a * d.a); }
 	}
 
 	public struct Bounds
@@ -130,6 +131,7 @@ namespace UnityEngine
 	{
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
+		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Abs(float f) { return Math.Abs(f); }
 	}
 

@@ -193,5 +193,10 @@ public class CharacterTests : GameTest
 		Assert.True(GameObject.Find("GameOver"));
 		Steps(2);
 		Assert.Equal(1, Application.loadedLevel);
+		// A later game level ends by its own time too.
+		Application.LoadLevel(0);
+		Steps(2);
+		Engine.Step(180);
+		Assert.True(GameObject.Find("GameOver"));
 	}
 }

@@ -56,7 +56,9 @@ public class EffectTests : GameTest
 		GameObject camera = Levels.Make(null, "Camera");
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(3, 4, 0);
-		GameObject sign = Levels.Make(null, "Sign", typeof(FxBillboard));
+		GameObject sign = Levels.Make(null, "Sign");
+		// A damping of 10 turns it all the way in a tenth of a second.
+		Levels.Add<FxBillboard>(sign).damping = 10;
 		Engine.Step(0.1f);
 		Assert.Equal(0.6f, Forward(sign).x, 3);
 		Assert.Equal(0.8f, Forward(sign).y, 3);
@@ -156,6 +158,13 @@ public class EffectTests : GameTest
 		Assert.True(GameObject.Find("UiCheckpointsCleared"));
 		Steps(2);
 		Assert.Equal(1, Application.loadedLevel);
+		// A later game level counts its own waypoints and ends after its last.
+		Application.LoadLevel(0);
+		Steps(3);
+		for (int i = 1; i <= 14; i++)
+			GameObject.Find("Waypoint" + i).SendMessage("OnTriggerEnter", GameObject.Find("HANCOCK").collider);
+		Assert.Equal("[14 / 14]", Get<GUIText>("UiWaypoint/FxWaypointCount").text);
+		Assert.True(GameObject.Find("GameOver"));
 	}
 
 	[Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,9 +15,6 @@ public abstract class GameTest
 		Engine.Reset();
 		XmlLoader.data = new XmlParser(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "xml", "hancock_ff.xml")));
 		XCharacterController.score_points = XCharacterController.score_toll = XCharacterController.score_lives = 0;
-		typeof(XCharacterController).GetField("LEVEL_ENDED", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		WaypointGameover.numTriggers = WaypointGameover.totalTriggers;
-		WaypointGameover.LEVEL_ENDED = false;
 		SoundPlayer.sources = null;
 		SoundPlayer.MAX_SOURCES = 8;
 		GameTime.gameTime = 180;
