@@ -118,7 +118,6 @@ namespace UnityEngine
 		}
 
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
 		public static Color operator *(Color c, Color d) { return new Color(c.r * d.r, c.g * d.g, c.b * d.b, c.a * d.a); }
 	}
 
