@@ -10,19 +10,19 @@ public class DeepSearch : MonoBehaviour
 {
 	public static Transform Find(Transform t, string s)
 	{
-		Transform slot = t.Find(s);
-		if (slot)
-			return slot;
+		Transform found = t.Find(s);
+		if (found)
+			return found;
 
 		var enumerator = t.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
 			Transform child = (Transform)enumerator.Current;
 
-			slot = Find(child, s);
+			found = Find(child, s);
 
-			if (slot)
-				return slot;
+			if (found)
+				return found;
 		}
 
 		return null;

@@ -10,19 +10,19 @@ using UnityEngine;
 [AddComponentMenu("Scripts/FxExplosion")]
 public class FxExplosion : MonoBehaviour
 {
-	public static GameObject fx_dust;
+	public static GameObject fx_explosion;
 	public static GameObject sfx_explosion;
 
 	public void SpawnEffect(Collision collision)
 	{
 		// Both lookups are cached in static fields shared by every instance.
-		if (!fx_dust)
-			fx_dust = GameObject.Find("/.FxObjects/FxExplosion");
+		if (!fx_explosion)
+			fx_explosion = GameObject.Find("/.FxObjects/FxExplosion");
 
 		if (!sfx_explosion)
 			sfx_explosion = GameObject.Find("/.FxObjects/SfxExplosion");
 
-		if (!fx_dust)
+		if (!fx_explosion)
 		{
 			enabled = false;
 			return;
@@ -34,7 +34,7 @@ public class FxExplosion : MonoBehaviour
 			// that object spawns nothing.
 			if (contact.otherCollider.gameObject.name != "HANCOCK")
 			{
-				GameObject particleEffect = XU.FxCloneActivate(fx_dust, contact.point, Quaternion.identity);
+				GameObject particleEffect = XU.FxCloneActivate(fx_explosion, contact.point, Quaternion.identity);
 				if (particleEffect)
 					GameObject.Destroy(particleEffect, 10);
 

@@ -765,8 +765,8 @@ public class XCharacterController : MonoBehaviour {
 
 	private int deadTime = 0;
 		
-    public delegate void CFUSC_callable();
-	public CFUSC_callable FixedUpdate_Local;
+    public delegate void FixedUpdateCallable();
+	public FixedUpdateCallable FixedUpdate_Local;
 
     private GameObject mirrors;
 
@@ -804,6 +804,6 @@ public class XCharacterController : MonoBehaviour {
 
 	public Transform neck0;
 	
-	public delegate void CU_callable();
-	private CU_callable User;
+	public delegate void UserCallable();
+	private UserCallable User;
 }

@@ -14,11 +14,11 @@ public class XHitTrigger : MonoBehaviour
 
 	public void OnTriggerStay(Collider other)
 	{
-		object[] array = new object[4] { other, explosiveDamage, explosiveRadius, other.bounds.center };
-		SendMessageUpwards("DeliverDamage", (object)array);
+		object[] args = new object[4] { other, explosiveDamage, explosiveRadius, other.bounds.center };
+		SendMessageUpwards("DeliverDamage", (object)args);
 		if (explosiveRadius > 0)
 		{
-			SendMessageUpwards("DeliverExplosiveDamage", (object)array);
+			SendMessageUpwards("DeliverExplosiveDamage", (object)args);
 		}
 	}
 }

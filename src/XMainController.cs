@@ -47,14 +47,14 @@ public class XMainController : MonoBehaviour
 			Debug.Log((object)"internal situ: expected spawning point missing");
 			return null;
 		}
-		GameObject gameObject = GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(templateName, typeof(string)));
-		if (!gameObject)
+		GameObject enemy = GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(templateName, typeof(string)));
+		if (!enemy)
 		{
 			Debug.Log(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object)"internal situ: no template ", templateName), (object)" while building "), objectName));
 			return null;
 		}
-		gameObject = XU.CloneActivate(gameObject, spawningPoint.transform.position, spawningPoint.transform.rotation);
-		object controller = gameObject.AddComponent("XCharacterController");
+		enemy = XU.CloneActivate(enemy, spawningPoint.transform.position, spawningPoint.transform.rotation);
+		object controller = enemy.AddComponent("XCharacterController");
 		if (!Boo.Lang.Runtime.RuntimeServices.ToBool((controller)))
 		{
 			Debug.Log((object)"internal situ: no controller");
@@ -63,8 +63,8 @@ public class XMainController : MonoBehaviour
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "templateName", templateName);
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "criminal", (object)true);
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "aniAccel", (object)1f);
-		gameObject.name = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(objectName, typeof(string));
-		GameObject missile = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("/..TEMPORARY/", gameObject.name), "/POS_SCALE/LAUNCHER/Rocket_Buffer/MISSLE"));
+		enemy.name = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(objectName, typeof(string));
+		GameObject missile = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("/..TEMPORARY/", enemy.name), "/POS_SCALE/LAUNCHER/Rocket_Buffer/MISSLE"));
 		if ((bool)missile)
 		{
 			missile.gameObject.SetActiveRecursively(false);
@@ -78,6 +78,6 @@ public class XMainController : MonoBehaviour
 			Debug.Log((object)"internal situ: expected fx missng");
 			return null;
 		}
-		return gameObject;
+		return enemy;
 	}
 }

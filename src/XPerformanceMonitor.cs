@@ -32,10 +32,10 @@ public class XPerformanceMonitor : MonoBehaviour
 
 	public void Start()
 	{
-		GameObject gameObject = GameObject.Find("DebugMessages");
-		if ((bool)gameObject)
+		GameObject debugObject = GameObject.Find("DebugMessages");
+		if ((bool)debugObject)
 		{
-			dbgout = gameObject.GetComponent("DebugMessages");
+			dbgout = debugObject.GetComponent("DebugMessages");
 		}
 		if (Boo.Lang.Runtime.RuntimeServices.ToBool(dbgout))
 		{
