@@ -15,10 +15,10 @@ public class XHitTrigger : MonoBehaviour
 	public void OnTriggerStay(Collider other)
 	{
 		object[] args = new object[4] { other, explosiveDamage, explosiveRadius, other.bounds.center };
-		SendMessageUpwards("DeliverDamage", (object)args);
+		SendMessageUpwards("DeliverDamage", args);
 		if (explosiveRadius > 0)
 		{
-			SendMessageUpwards("DeliverExplosiveDamage", (object)args);
+			SendMessageUpwards("DeliverExplosiveDamage", args);
 		}
 	}
 }

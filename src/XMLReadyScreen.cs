@@ -8,7 +8,7 @@ public class XMLReadyScreen : MonoBehaviour
 	{
 		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(typeof(XmlLoader), null) || Boo.Lang.Runtime.RuntimeServices.EqualityOperator(XmlLoader.data, null))
 		{
-			Debug.Log((object)"XML data not found");
+			Debug.Log("XML data not found");
 			return;
 		}
 		GameObject title = GameObject.Find("ReadyScreen/Title");

@@ -8,20 +8,20 @@ public class XMainController : MonoBehaviour
 	{
 		GameObject user = GameObject.Find("HANCOCK");
 		XCharacterController xCharacterController = null;
-		if ((bool)user)
+		if (user)
 		{
-			xCharacterController = (XCharacterController)(object)user.AddComponent("XCharacterController");
+			xCharacterController = (XCharacterController)user.AddComponent("XCharacterController");
 			xCharacterController.user = true;
 			xCharacterController.aniAccel = 1f;
 		}
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((Array)criminals); i = checked(i + 1))
+		for (int i = 0; i < UnityScript.Lang.Extensions.get_length(criminals); i = checked(i + 1))
 		{
 			string[] names = criminals;
 			string text = names[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(names, i)];
 			string[] objectNames = criminals;
 			SpawnEnemy(text, Boo.Lang.Runtime.RuntimeServices.op_Addition(objectNames[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(objectNames, i)], ".0"));
 		}
-		XCharacterController.enemy_count = UnityScript.Lang.Extensions.get_length((Array)criminals);
+		XCharacterController.enemy_count = UnityScript.Lang.Extensions.get_length(criminals);
 	}
 	
 	public static string[] criminals = new string[5] { "CRIMINAL1", "CRIMINAL2", "CRIMINAL3", "CRIMINAL4", "CRIMINAL5"};
@@ -44,38 +44,38 @@ public class XMainController : MonoBehaviour
 		}
 		if (!spawningPoint)
 		{
-			Debug.Log((object)"internal situ: expected spawning point missing");
+			Debug.Log("internal situ: expected spawning point missing");
 			return null;
 		}
 		GameObject enemy = GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(templateName, typeof(string)));
 		if (!enemy)
 		{
-			Debug.Log(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object)"internal situ: no template ", templateName), (object)" while building "), objectName));
+			Debug.Log(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", "internal situ: no template ", templateName), " while building "), objectName));
 			return null;
 		}
 		enemy = XU.CloneActivate(enemy, spawningPoint.transform.position, spawningPoint.transform.rotation);
 		object controller = enemy.AddComponent("XCharacterController");
 		if (!Boo.Lang.Runtime.RuntimeServices.ToBool((controller)))
 		{
-			Debug.Log((object)"internal situ: no controller");
+			Debug.Log("internal situ: no controller");
 			return null;
 		}
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "templateName", templateName);
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "criminal", (object)true);
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "aniAccel", (object)1f);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "criminal", true);
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(controller, "aniAccel", 1f);
 		enemy.name = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(objectName, typeof(string));
 		GameObject missile = GameObject.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("/..TEMPORARY/", enemy.name), "/POS_SCALE/LAUNCHER/Rocket_Buffer/MISSLE"));
-		if ((bool)missile)
+		if (missile)
 		{
 			missile.gameObject.SetActiveRecursively(false);
 		}
-		if ((bool)missile)
+		if (missile)
 		{
 			missile.gameObject.active = true;
 		}
 		if (!missile)
 		{
-			Debug.Log((object)"internal situ: expected fx missng");
+			Debug.Log("internal situ: expected fx missng");
 			return null;
 		}
 		return enemy;

@@ -61,7 +61,7 @@ public class XMissleDamageCollider : MonoBehaviour
 	public static Transform deepSearch(Transform t, string s)
 	{
 		Transform found = t.Find(s);
-		if ((bool)found)
+		if (found)
 		{
 			return found;
 		}
@@ -71,7 +71,7 @@ public class XMissleDamageCollider : MonoBehaviour
 			Transform child = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
 			found = deepSearch(child, s);
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
-			if ((bool)found)
+			if (found)
 			{
 				return found;
 			}

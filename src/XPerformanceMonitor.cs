@@ -33,7 +33,7 @@ public class XPerformanceMonitor : MonoBehaviour
 	public void Start()
 	{
 		GameObject debugObject = GameObject.Find("DebugMessages");
-		if ((bool)debugObject)
+		if (debugObject)
 		{
 			dbgout = debugObject.GetComponent("DebugMessages");
 		}
@@ -54,7 +54,7 @@ public class XPerformanceMonitor : MonoBehaviour
 		if (Boo.Lang.Runtime.RuntimeServices.ToBool(dbgout))
 		{
 			UnityScript.Lang.UnityRuntimeServices.Invoke(dbgout, "DisplayMessage", new object[1] { Boo.Lang.Runtime.RuntimeServices.op_Addition("pm - ", SystemInfo.graphicsDeviceName) }, typeof(MonoBehaviour));
-			UnityScript.Lang.UnityRuntimeServices.Invoke(dbgout, "DisplayMessage", new object[1] { Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pm - video support: shadows ", (object)SystemInfo.supportsShadows), "; render textures "), (object)SystemInfo.supportsRenderTextures), "; image effects "), (object)SystemInfo.supportsImageEffects), "; memory "), (object)SystemInfo.graphicsMemorySize), "M") }, typeof(MonoBehaviour));
+			UnityScript.Lang.UnityRuntimeServices.Invoke(dbgout, "DisplayMessage", new object[1] { Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pm - video support: shadows ", SystemInfo.supportsShadows), "; render textures "), SystemInfo.supportsRenderTextures), "; image effects "), SystemInfo.supportsImageEffects), "; memory "), SystemInfo.graphicsMemorySize), "M") }, typeof(MonoBehaviour));
 			if (SystemInfo.graphicsDeviceName.Substring(0, 5) == "Intel")
 			{
 				QualitySettings.currentLevel = minimumQuality;
@@ -95,7 +95,7 @@ public class XPerformanceMonitor : MonoBehaviour
 		frames = checked(frames + 1);
 		if (!(timeleft > 0f))
 		{
-			float fps = accum / (float)frames;
+			float fps = accum / frames;
 			if (SystemInfo.graphicsDeviceName.Substring(0, 5) != "Intel")
 			{
 				if (fps < loFrameRate && QualitySettings.currentLevel > minimumQuality)

@@ -6,7 +6,7 @@ public class XReceiveExplosiveDamage : MonoBehaviour
 {
 	public void ReceiveExplosiveDamage(object arg)
 	{
-		if ((bool)rigidbody)
+		if (rigidbody)
 		{
 			object source = Boo.Lang.Runtime.RuntimeServices.GetSlice(arg, string.Empty, new object[1] { 0 });
 			object force = Boo.Lang.Runtime.RuntimeServices.GetSlice(arg, string.Empty, new object[1] { 1 });
