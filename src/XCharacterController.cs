@@ -268,9 +268,8 @@ public class XCharacterController : MonoBehaviour {
     public void FixedUpdate_Fighting() {
         transform.Rotate(Vector3.up * effectiveAngularSpeed * Time.deltaTime);
 
-        float h = height;
         Vector3 v = transform.position;
-        v.y = h;
+        v.y = height;
 
         transform.position = v;
         if (rigidbody.velocity.magnitude < (transform.TransformDirection(forward) * effectiveLinearSpeed).magnitude) rigidbody.AddForce( transform.TransformDirection(forward) * rigidbody.mass * userAccel);

@@ -16,10 +16,8 @@ public class XMainController : MonoBehaviour
 		}
 		for (int i = 0; i < UnityScript.Lang.Extensions.get_length(criminals); i = checked(i + 1))
 		{
-			string[] names = criminals;
-			string text = names[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(names, i)];
-			string[] objectNames = criminals;
-			SpawnEnemy(text, Boo.Lang.Runtime.RuntimeServices.op_Addition(objectNames[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(objectNames, i)], ".0"));
+			string criminal = criminals[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(criminals, i)];
+			SpawnEnemy(criminal, Boo.Lang.Runtime.RuntimeServices.op_Addition(criminal, ".0"));
 		}
 		XCharacterController.enemy_count = UnityScript.Lang.Extensions.get_length(criminals);
 	}

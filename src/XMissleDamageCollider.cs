@@ -13,22 +13,18 @@ public class XMissleDamageCollider : MonoBehaviour
 	{
 		trails = deepSearch(transform, "MISSLE_TRAIL");
 		Boo.Lang.Runtime.RuntimeServices.SetProperty(collider, "material", new PhysicMaterial());
-		int bounciness = 1;
-		object property = Boo.Lang.Runtime.RuntimeServices.GetProperty(collider, "material");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(property, "bouncyness", bounciness);
-		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[1] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(collider, "material", property) });
-		int friction = 0;
-		object property2 = Boo.Lang.Runtime.RuntimeServices.GetProperty(collider, "material");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(property2, "dynamicFriction", friction);
-		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[1] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(collider, "material", property2) });
-		PhysicMaterialCombine frictionCombine = PhysicMaterialCombine.Minimum;
-		object property3 = Boo.Lang.Runtime.RuntimeServices.GetProperty(collider, "material");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(property3, "frictionCombine", frictionCombine);
-		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[1] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(collider, "material", property3) });
-		PhysicMaterialCombine bounceCombine = PhysicMaterialCombine.Maximum;
-		object property4 = Boo.Lang.Runtime.RuntimeServices.GetProperty(collider, "material");
-		Boo.Lang.Runtime.RuntimeServices.SetProperty(property4, "bounceCombine", bounceCombine);
-		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[1] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(collider, "material", property4) });
+		object material = Boo.Lang.Runtime.RuntimeServices.GetProperty(collider, "material");
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(material, "bouncyness", 1);
+		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[1] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(collider, "material", material) });
+		material = Boo.Lang.Runtime.RuntimeServices.GetProperty(collider, "material");
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(material, "dynamicFriction", 0);
+		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[1] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(collider, "material", material) });
+		material = Boo.Lang.Runtime.RuntimeServices.GetProperty(collider, "material");
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(material, "frictionCombine", PhysicMaterialCombine.Minimum);
+		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[1] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(collider, "material", material) });
+		material = Boo.Lang.Runtime.RuntimeServices.GetProperty(collider, "material");
+		Boo.Lang.Runtime.RuntimeServices.SetProperty(material, "bounceCombine", PhysicMaterialCombine.Maximum);
+		UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[1] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(collider, "material", material) });
 	}
 
 	public void OnCollisionEnter(Collision collisionInfo)
