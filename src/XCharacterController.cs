@@ -627,7 +627,7 @@ public class XCharacterController : MonoBehaviour {
         // the player is set up as each level starts, and a new level has not ended
         if (user) LEVEL_ENDED = false;
 
-        forward = new Vector3(0, 0, 1);
+        forward = Vector3.forward;
         botAttackDelay = Random.value * 2 + 3;
 
         // optionall connect debug output object
